@@ -1,0 +1,32 @@
+namespace Service
+{
+    using System;
+    using System.Net.Http;
+    using System.Threading.Tasks;
+
+    using Configuration;
+
+    public class CoreOptService : ICoreOptService
+    {
+        async Task<bool> ICoreOptService.SetOptIn(string deviceId, bool optIn)
+        {
+            try
+            {
+                using (var client = new HttpClient())
+                {
+                    // The URL switches on optIn. The device id goes after "?" as the raw query
+                    // string, not as a named parameter.
+                    var resp = await client.GetAsync(string.Format("{0}?{1}", optIn ? AuthUserSettings.SetCoreOptIn : AuthUserSettings.SetCoreoptOut, deviceId));
+                    var stringContent = resp.Content.ReadAsStringAsync().Result;
+                    // True once any response arrives, whatever its status; false only when
+                    // something throws.
+                    return true;
+                }
+            }
+            catch (Exception ex)
+            {
+                return false;
+            }
+        }
+    }
+}

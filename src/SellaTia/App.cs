@@ -1,8 +1,8 @@
 using System;
 using Xamarin.Forms;
 using Autofac;
-using SellaTia.Configuration;
-using SellaTia.Service;
+using Configuration;
+using Service;
 
 namespace SellaTia
 {

@@ -1,5 +1,5 @@
 using Autofac;
-using SellaTia.Factory;
+using Factory;
 using Xamarin.Forms;
 
 namespace SellaTia

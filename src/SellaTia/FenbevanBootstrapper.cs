@@ -1,9 +1,9 @@
 using Autofac;
-using SellaTia.Configuration;
-using SellaTia.Factory;
-using SellaTia.View;
-using SellaTia.View.Menu;
-using SellaTia.ViewModel;
+using Configuration;
+using Factory;
+using View;
+using View.Menu;
+using ViewModel;
 using Xamarin.Forms;
 
 namespace SellaTia

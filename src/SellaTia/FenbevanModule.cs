@@ -1,9 +1,9 @@
 using Autofac;
-using SellaTia.Model;
-using SellaTia.Service;
-using SellaTia.View;
-using SellaTia.View.Menu;
-using SellaTia.ViewModel;
+using Model;
+using Service;
+using View;
+using View.Menu;
+using ViewModel;
 
 namespace SellaTia
 {

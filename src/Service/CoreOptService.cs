@@ -1,3 +1,5 @@
+[assembly: Xamarin.Forms.Dependency(typeof(Service.CoreOptService))]
+
 namespace Service
 {
     using System;

@@ -1,3 +1,5 @@
+[assembly: Xamarin.Forms.Dependency(typeof(Service.NewsletterService))]
+
 namespace Service
 {
     using System;

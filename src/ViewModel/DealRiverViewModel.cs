@@ -256,9 +256,9 @@ namespace ViewModel
             }
 
             var viewModels = deals.Select((DealDto deal) => _dealViewModelFactory(deal)).ToList();
-            // _deals is never updated with these deals, so the next page is built on _deals alone
-            // and earlier pages drop out of Deals.
-            Deals = _deals?.Concat(viewModels) ?? viewModels;
+            // This page's deals are kept in _deals, so the next page follows them.
+            _deals = _deals?.Concat(viewModels).ToList() ?? viewModels;
+            Deals = _deals;
             // MaxDeals is shown as text, for example 120 becomes "120 items".
             NumOfDeals = result.MaxDeals + " items";
             IsLoading = false;

@@ -1,0 +1,7 @@
+namespace Model
+{
+    public class OptCoreCheckModel
+    {
+        public bool opt_out { get; set; }
+    }
+}

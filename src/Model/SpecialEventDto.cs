@@ -1,0 +1,8 @@
+namespace Model
+{
+    public class SpecialEventDto
+    {
+        public int id { get; set; }
+        public string name { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Service
+{
+    using System.Collections.ObjectModel;
+    using System.Threading.Tasks;
+
+    using Model;
+
+    public interface IMenuService
+    {
+        Task<ObservableCollection<MenuGroup>> GetMenu();
+    }
+}

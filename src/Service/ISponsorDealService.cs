@@ -1,0 +1,13 @@
+namespace Service
+{
+    using System.Threading.Tasks;
+
+    using Model;
+
+    public interface ISponsorDealService
+    {
+        Task<SponsorDealUI> GetHomePageSponsorDeal();
+
+        Task<SponsorDealUI> GetCategorySponsorDeal(int categoryId);
+    }
+}

@@ -256,9 +256,8 @@ namespace ViewModel
             }
 
             var viewModels = deals.Select((DealDto deal) => _dealViewModelFactory(deal)).ToList();
-            // This page's deals are kept in _deals, so the next page follows them.
-            _deals = _deals?.Concat(viewModels).ToList() ?? viewModels;
-            Deals = _deals;
+            // Deals stores the list in _deals, so the next page is added after these deals.
+            Deals = _deals?.Concat(viewModels) ?? viewModels;
             // MaxDeals is shown as text, for example 120 becomes "120 items".
             NumOfDeals = result.MaxDeals + " items";
             IsLoading = false;

@@ -1,8 +1,12 @@
 // Stand-in for the phone platform that hosts the app: no Xamarin.Forms backend is served here, so
-// this does the host's part and no more. It runs main-thread work at once, writes the links that
-// the app opens to the console, and gives the app the platform services that the phone project
-// would register, each writing what it was asked to the console.
+// this does the host's part and no more. Like a phone, it has a main thread: the thread that
+// attaches runs the app, and work posted to it (async continuations, BeginInvokeOnMainThread)
+// runs there while it waits. It writes the links that the app opens to the console, and gives the
+// app the platform services that the phone project would register, each writing what it was asked
+// to the console.
 using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -15,6 +19,9 @@ namespace Stubs
 {
     public class Platform : IPlatformServices
     {
+        static readonly BlockingCollection<Action> MainQueue = new BlockingCollection<Action>();
+        static Thread _mainThread;
+
         public static void Init()
         {
             Device.PlatformServices = new Platform();
@@ -27,13 +34,39 @@ namespace Stubs
             DependencyService.Register<IEmailService, EmailService>();
         }
 
+        /// <summary>
+        /// Makes the calling thread the main thread.
+        /// </summary>
+        public static void Attach()
+        {
+            _mainThread = Thread.CurrentThread;
+            SynchronizationContext.SetSynchronizationContext(new MainContext());
+        }
+
+        /// <summary>
+        /// Runs the main thread's work until done() holds; false when the time runs out first.
+        /// </summary>
+        public static bool RunUntil(Func<bool> done, int milliseconds)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!done())
+            {
+                if (clock.ElapsedMilliseconds > milliseconds)
+                    return false;
+                if (MainQueue.TryTake(out var action, 10))
+                    action();
+            }
+
+            return true;
+        }
+
         public string RuntimePlatform => Device.Android;
 
-        public bool IsInvokeRequired => false;
+        public bool IsInvokeRequired => Thread.CurrentThread != _mainThread;
 
         public OSAppTheme RequestedTheme => OSAppTheme.Light;
 
-        public void BeginInvokeOnMainThread(Action action) => action();
+        public void BeginInvokeOnMainThread(Action action) => MainQueue.Add(action);
 
         public void OpenUriAction(Uri uri) => Console.WriteLine("open " + uri);
 
@@ -58,6 +91,13 @@ namespace Stubs
         public void QuitApplication() { }
 
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest();
+
+        class MainContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback d, object state) => MainQueue.Add(() => d(state));
+
+            public override SynchronizationContext CreateCopy() => this;
+        }
 
         class NoTicker : Ticker
         {

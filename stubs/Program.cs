@@ -4,7 +4,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Configuration;
 using SellaTia;
 using Xamarin.Forms;
@@ -19,13 +18,13 @@ namespace Stubs
             var dataFile = args.Length > 0 ? args[0] : Path.Combine(AppContext.BaseDirectory, "data.json");
             Console.WriteLine("server " + Host.Start(dataFile).Result);
 
+            Platform.Attach();
             var app = new App();
             app.SendStart();
 
             var page = (ContentPage)((NavigationPage)AppSettings.mainMenuPage.Detail).CurrentPage;
             var feed = (DealRiverViewModel)page.BindingContext;
-            for (var waited = 0; (feed.IsLoading || feed.Deals == null) && !feed.HasErrors && waited < 30000; waited += 50)
-                Thread.Sleep(50);
+            Platform.RunUntil(() => !feed.IsLoading && feed.Deals != null || feed.HasErrors, 30000);
 
             Console.WriteLine();
             Console.WriteLine("== " + page.Title + " ==");

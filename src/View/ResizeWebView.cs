@@ -27,11 +27,11 @@ namespace View {
 			}
 
 			var deal = AppSettings.deal;
-			// Jump links on the app's own host are cut down to the path and opened with the
-			// device, source and version parameters rewritten.
+			// Jump links on the app's own host are cut down to the path and opened on the app's
+			// site with the device, source and version parameters rewritten.
 			if (jump.Contains ("/jump/") && refurl.Contains ("fenbevan.com")) {
 				jump = jump.Substring (jump.IndexOf ("/jump"));
-				Device.OpenUri (GetUriForNavigation (jump));
+				Device.OpenUri (GetUriForNavigation (AuthUserSettings.TbUrl + jump));
 				GASConnect.Track_App_Event ("Commerce ClickOut", deal.name, jump);
 			} else if (jump.ToLower().IndexOf("http").Equals(0)) {			
 				Device.OpenUri (new Uri (jump));

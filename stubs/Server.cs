@@ -37,17 +37,12 @@ namespace Stubs
         public bool menu { get; set; }
     }
 
-    public class Deal
+    /// <summary>
+    /// A deal as the app reads it, with what the server filters and orders by.
+    /// </summary>
+    public class Deal : Model.DealDto
     {
-        public int id { get; set; }
-        public string name { get; set; }
-        public string slug { get; set; }
-        public string outbound_url { get; set; }
-        public string final_price { get; set; }
-        public string list_price { get; set; }
-        public DateTime post_date { get; set; }
         public DateTime end_date { get; set; }
-        public string description { get; set; }
         public int categoryId { get; set; }
         public int storeId { get; set; }
         public List<int> tagIds { get; set; }
@@ -66,10 +61,7 @@ namespace Stubs
             var subscribers = new ConcurrentDictionary<string, int>(StringComparer.OrdinalIgnoreCase);
             var optOuts = new ConcurrentDictionary<string, bool>();
 
-            var builder = WebApplication.CreateSlimBuilder();
-            builder.Logging.ClearProviders();
-            builder.WebHost.UseUrls("http://127.0.0.1:0");
-            var app = builder.Build();
+            var app = Create();
 
             app.MapGet("/api/deals", (HttpRequest r) =>
             {
@@ -132,6 +124,25 @@ namespace Stubs
             app.MapGet("/core/optout", (HttpRequest r) => optOuts[Query(r)] = true);
             app.MapGet("/core/signal", (HttpRequest r) => Console.WriteLine("signal " + Query(r)));
 
+            return await Listen(app);
+        }
+
+        /// <summary>
+        /// A web application for 127.0.0.1 at a free port, without logs.
+        /// </summary>
+        public static WebApplication Create()
+        {
+            var builder = WebApplication.CreateSlimBuilder();
+            builder.Logging.ClearProviders();
+            builder.WebHost.UseUrls("http://127.0.0.1:0");
+            return builder.Build();
+        }
+
+        /// <summary>
+        /// Starts the application and returns its base address.
+        /// </summary>
+        public static async Task<string> Listen(WebApplication app)
+        {
             await app.StartAsync();
             return app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();
         }

@@ -2,12 +2,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Configuration;
 using Microsoft.AspNetCore.Builder;
-using Microsoft.AspNetCore.Hosting;
-using Microsoft.AspNetCore.Hosting.Server;
-using Microsoft.AspNetCore.Hosting.Server.Features;
 using Microsoft.AspNetCore.Http;
-using Microsoft.Extensions.DependencyInjection;
-using Microsoft.Extensions.Logging;
 using Service;
 using Xunit;
 
@@ -31,13 +26,9 @@ namespace SellaTia.Tests
             _reply = reply;
             if (_replyUrl == null)
             {
-                var builder = WebApplication.CreateSlimBuilder();
-                builder.Logging.ClearProviders();
-                builder.WebHost.UseUrls("http://127.0.0.1:0");
-                var app = builder.Build();
+                var app = Stubs.Server.Create();
                 app.Run(context => context.Response.WriteAsync(_reply));
-                await app.StartAsync();
-                _replyUrl = app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();
+                _replyUrl = await Stubs.Server.Listen(app);
             }
 
             return _replyUrl;

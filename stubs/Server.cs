@@ -60,6 +60,7 @@ namespace Stubs
             var data = JsonSerializer.Deserialize<Data>(File.ReadAllText(dataFile));
             var subscribers = new ConcurrentDictionary<string, int>(StringComparer.OrdinalIgnoreCase);
             var optOuts = new ConcurrentDictionary<string, bool>();
+            var timeStamp = data.deals.Select(d => d.post_date).DefaultIfEmpty().Max().ToString("yyyyMMddHHmmss");
 
             var app = Create();
 
@@ -77,7 +78,7 @@ namespace Stubs
                 {
                     deals = all.Skip((page - 1) * size).Take(size),
                     MaxDeals = all.Count,
-                    TimeStamp = data.deals.Select(d => d.post_date).DefaultIfEmpty().Max().ToString("yyyyMMddHHmmss"),
+                    TimeStamp = timeStamp,
                 }, Json);
             });
 

@@ -54,10 +54,26 @@ namespace SellaTia.Tests
             list.SendCellAppearing(list.TemplatedItems[39]);
             WaitFor(() => Ids(Detail).Count == 45);
 
-            list.RefreshCommand.Execute(null);
+            var mark = AppFixture.Console.Mark();
+            list.SendRefreshing();
 
             WaitFor(() => !list.IsRefreshing && Ids(Detail).Count == 40);
             Assert.Equal(NewestFirst.Take(40), Ids(Detail));
+            WaitFor(() => AppFixture.Console.Since(mark).Contains("analytics event: Internal Action / Deal River / Pull Down to Refresh"));
+
+            AuthUserSettings.TbUrl = "http://127.0.0.1:1";
+            try
+            {
+                list.SendRefreshing();
+
+                WaitFor(() => !list.IsRefreshing && Feed(Detail).HasErrors);
+                Assert.Equal("No Internet Connection. Please find a stronger signal and swipe down to refresh deals.", Feed(Detail).Message);
+                Assert.Equal(NewestFirst.Take(40), Ids(Detail));
+            }
+            finally
+            {
+                AuthUserSettings.TbUrl = AppFixture.Url;
+            }
         }
 
         [Fact]

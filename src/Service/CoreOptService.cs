@@ -20,9 +20,9 @@ namespace Service
                     // string, not as a named parameter.
                     var resp = await client.GetAsync(string.Format("{0}?{1}", optIn ? AuthUserSettings.SetCoreOptIn : AuthUserSettings.SetCoreoptOut, deviceId));
                     var stringContent = resp.Content.ReadAsStringAsync().Result;
-                    // True once any response arrives, whatever its status; false only when
-                    // something throws.
-                    return true;
+                    // True only for a success status; false for an error status or when something
+                    // throws.
+                    return resp.IsSuccessStatusCode;
                 }
             }
             catch (Exception ex)

@@ -44,15 +44,14 @@ namespace Service
         }
 
         /// <summary>
-        /// The private method's bool result is not inspected; this returns true unless the call
-        /// itself throws.
+        /// Returns the private method's result: false when the request fails or the server answers
+        /// with an error status.
         /// </summary>
         async Task<bool> ICoreService.SetOptIn(string deviceId, bool optIn)
         {
             try
             {
-                await SetOptIn(deviceId, optIn);
-                return true;
+                return await SetOptIn(deviceId, optIn);
             }
             catch (Exception ex)
             {
@@ -131,7 +130,7 @@ namespace Service
                 {
                     var resp = await client.GetAsync(string.Format("{0}?{1}", optIn ? AuthUserSettings.SetCoreOptIn : AuthUserSettings.SetCoreoptOut, deviceId));
                     var stringContent = resp.Content.ReadAsStringAsync().Result;
-                    return true;
+                    return resp.IsSuccessStatusCode;
                 }
             }
             catch (Exception ex)

@@ -32,7 +32,7 @@ namespace Service
             try
             {
                 // Form-style POST body carrying email and comment fields.
-                var webResponse = await WebEndpoint.GetWebRequest($"{AuthUserSettings.TbUrl}/newsletter/subscribe", "POST", $"email={email}&comment={appName}", false);
+                var webResponse = await WebEndpoint.GetWebRequest($"{AuthUserSettings.TbUrl}/newsletter/subscribe", "POST", $"email={Uri.EscapeDataString(email)}&comment={appName}", false);
                 if (!string.IsNullOrEmpty(webResponse))
                 {
                     try

@@ -300,13 +300,17 @@ namespace ViewModel
         }
 
         /// <summary>
-        /// Moves to the next page; the page number grows even when the fetch fails, so a retry asks
-        /// for the following page.
+        /// Moves to the next page; when the fetch fails the page number goes back, so a retry asks
+        /// for the same page.
         /// </summary>
         public async Task AddDeals()
         {            
             _pageIndex = ++_pageIndex;
             await FetchDeals();
+            if (HasErrors)
+            {
+                --_pageIndex;
+            }
             await SendCoreSignal();
 
             GASConnect.Track_App_Event("Internal Action", "Deal River", "Infinite Scroll - " + _pageIndex);

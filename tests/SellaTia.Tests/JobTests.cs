@@ -35,11 +35,21 @@ namespace SellaTia.Tests
         }
 
         [Fact]
-        public void Infinite_scroll_loads_the_next_page_after_the_first()
+        public void Infinite_scroll_loads_the_next_page_after_the_first_and_retries_a_failed_one()
         {
             Start();
             var list = Detail.FindByName<ListView>("dealList");
 
+            AuthUserSettings.TbUrl = "http://127.0.0.1:1";
+            try
+            {
+                list.SendCellAppearing(list.TemplatedItems[39]);
+                WaitFor(() => !Feed(Detail).IsLoading && Feed(Detail).HasErrors);
+            }
+            finally
+            {
+                AuthUserSettings.TbUrl = AppFixture.Url;
+            }
             list.SendCellAppearing(list.TemplatedItems[39]);
 
             WaitFor(() => Ids(Detail).Count == 45);
@@ -218,7 +228,7 @@ namespace SellaTia.Tests
             ok.SendClicked();
             WaitFor(() => error.Text == "Please enter a valid email address.\n");
 
-            email.Text = "reader" + System.Guid.NewGuid().ToString("N") + "@example.com";
+            email.Text = "reader+deals&" + System.Guid.NewGuid().ToString("N") + "@example.com";
             ok.SendClicked();
             WaitFor(() => page.FindByName<StackLayout>("successMessage").IsVisible);
             Assert.False(page.FindByName<StackLayout>("newsletterContent").IsVisible);

@@ -87,10 +87,11 @@ namespace SellaTia.Tests
         }
 
         [Fact]
-        public async Task The_opt_in_check_reads_the_first_record_and_opts_in_when_it_has_none()
+        public async Task The_opt_in_check_reads_the_first_record_and_opts_in_when_it_has_none_and_a_failed_opt_out_is_reported()
         {
             ICoreService core = new CoreService();
             var checkUrl = AuthUserSettings.OptCoreCheckUrl;
+            var optOutUrl = AuthUserSettings.SetCoreoptOut;
             try
             {
                 AuthUserSettings.OptCoreCheckUrl = await Replying("[{\"opt_out\":true},{\"opt_out\":false}]");
@@ -101,10 +102,13 @@ namespace SellaTia.Tests
                 Assert.False(await core.CheckOptIn("device"));
                 AuthUserSettings.OptCoreCheckUrl = "http://127.0.0.1:1/check";
                 Assert.True(await core.CheckOptIn("device"));
+                AuthUserSettings.SetCoreoptOut = "http://127.0.0.1:1/optout";
+                Assert.False(await core.SetOptIn("device", false));
             }
             finally
             {
                 AuthUserSettings.OptCoreCheckUrl = checkUrl;
+                AuthUserSettings.SetCoreoptOut = optOutUrl;
             }
         }
     }

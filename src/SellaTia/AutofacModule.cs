@@ -1,6 +1,5 @@
 using Autofac;
 using Factory;
-using Xamarin.Forms;
 
 namespace SellaTia
 {
@@ -11,7 +10,7 @@ namespace SellaTia
             builder.RegisterType<ViewFactory>().As<IViewFactory>().SingleInstance();
             // Evaluated lazily on first resolve, so MainPage must already be set by then; the
             // result is cached for the app's lifetime.
-            builder.Register(context => ((VisualElement)Xamarin.Forms.Application.Current.MainPage).Navigation)
+            builder.Register(context => Xamarin.Forms.Application.Current.MainPage.Navigation)
                 .SingleInstance();
         }
     }

@@ -41,7 +41,7 @@ namespace SellaTia
             var viewFactory = container.Resolve<IViewFactory>();
 
             // Resolved before MainPage is set, so nothing created here may ask for INavigation
-            // yet, or the cast in AutofacModule gets no page to work on.
+            // yet, or the Navigation registration in AutofacModule gets no page.
             var initialPage = viewFactory.Resolve<DealRiverViewModel>();
 
             var menuPage = viewFactory.Resolve<MenuPageViewModel>();

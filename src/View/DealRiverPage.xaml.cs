@@ -46,14 +46,12 @@ namespace View {
 			var deals = _viewModel.Deals.ToList();
 			var count = deals.Count ();
 			var index = deals.FindIndex (a => a.Id.Equals (item.Id));
-			var isLoading = _viewModel.IsLoading;
-			var fullyLoaded = _viewModel.FullyLoaded;
 			// True only when the appearing row is the last one in the snapshot.
 			var forceGet = index + 1 == count;
     
 			// IsLoading stops the same last row from starting a second load while one is already
 			// running.
-			if ( !isLoading && forceGet && !fullyLoaded )
+			if ( !_viewModel.IsLoading && forceGet && !_viewModel.FullyLoaded )
 				await _viewModel.AddDeals ();
 
 		}

@@ -26,9 +26,8 @@ namespace View
 
         public void AdvertisingIdChanged(object sender, ToggledEventArgs e)
         {
-            var value = e.Value;
             // The label is the toggle's new state as text, "True" or "False".
-            GASConnect.Track_App_Event("Internal Tap", "AdChoices Page", value.ToString());
+            GASConnect.Track_App_Event("Internal Tap", "AdChoices Page", e.Value.ToString());
         }
 
 

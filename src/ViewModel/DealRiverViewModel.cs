@@ -252,7 +252,7 @@ namespace ViewModel
                     _deals = new List<DealModel>();
                 }
 
-                _deals = _deals.Concat(new List<DealModel> { _dealViewModelFactory(sponsorDeal.ToDealUI()) }.ToList());
+                _deals = _deals.Concat(new List<DealModel> { _dealViewModelFactory(sponsorDeal.ToDealUI()) });
             }
 
             var viewModels = deals.Select((DealDto deal) => _dealViewModelFactory(deal)).ToList();
@@ -283,8 +283,7 @@ namespace ViewModel
 
         public async void CheckCore()
         {
-            var deviceId = AuthUserSettings.Udid;
-            await CheckCore(deviceId);
+            await CheckCore(AuthUserSettings.Udid);
         }
 
         public async void SendDealDetailCoreSignal(int dealId)
@@ -305,7 +304,7 @@ namespace ViewModel
         /// </summary>
         public async Task AddDeals()
         {            
-            _pageIndex = ++_pageIndex;
+            ++_pageIndex;
             await FetchDeals();
             if (HasErrors)
             {

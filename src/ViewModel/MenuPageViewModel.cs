@@ -41,8 +41,7 @@ namespace ViewModel
         public async void SetMenuGroups()
         {
             MenuItems = await menuService.GetMenu();
-            var itemsBackup = await menuService.GetMenu();
-            _itemsBackup = itemsBackup;
+            _itemsBackup = await menuService.GetMenu();
 
             // Every parent group starts collapsed.
             foreach (var group in MenuItems)

@@ -75,7 +75,7 @@ namespace View {
 		}
 
 		void TextChanged ( object sender, TextChangedEventArgs args ) {
-			var search = (sender as SearchBar).Text;
+			var keyword = (sender as SearchBar).Text;
 			// A null new value is handled as closing the search bar, while an empty one only
 			// clears the results.
 			if ( args.NewTextValue == null ) {
@@ -85,7 +85,7 @@ namespace View {
 				dealList.IsVisible = true;
 				sortGrid.IsVisible = true;
 				return;
-			}else if ( string.IsNullOrEmpty(search) ) {
+			}else if ( string.IsNullOrEmpty(keyword) ) {
 				suggestionList.IsVisible = false;
 				this.search.Text = string.Empty;
 				dealList.IsVisible = true;
@@ -96,7 +96,7 @@ namespace View {
 			suggestionList.IsVisible = true;
 			dealList.IsVisible = false;
 			sortGrid.IsVisible = false;
-			_viewModel.Suggest(search.ToLower ());
+			_viewModel.Suggest(keyword.ToLower ());
 		}
 
 		void SuggestionTapped (object sender, ItemTappedEventArgs args) {

@@ -61,15 +61,15 @@ namespace ViewModel
                 return;
             }
             var identifier = group.Name;
-            foreach (var group2 in MenuItems)
+            foreach (var shownGroup in MenuItems)
             {
-                if (group2.Name == identifier)
+                if (shownGroup.Name == identifier)
                 {
-                    group2.isExpanded = false;
+                    shownGroup.isExpanded = false;
                     // Removes from the end so indices stay valid while the group empties.
-                    for (int i = group2.Count - 1; i >= 0; i--)
+                    for (int i = shownGroup.Count - 1; i >= 0; i--)
                     {
-                        group2.RemoveAt(i);
+                        shownGroup.RemoveAt(i);
                     }
                     return;
                 }
@@ -85,16 +85,16 @@ namespace ViewModel
             var identifier = group.Name;
             // If no backup group has this name, items is null and the loop below would throw.
             MenuGroup items = _itemsBackup.FirstOrDefault((MenuGroup a) => a.Name == identifier);
-            foreach (var group2 in MenuItems)
+            foreach (var shownGroup in MenuItems)
             {
-                if (group2.Name == identifier)
+                if (shownGroup.Name == identifier)
                 {
-                    group2.isExpanded = true;
+                    shownGroup.isExpanded = true;
                     // Appends without clearing, so opening a group that is already open adds its
                     // children a second time.
                     for (int k = 0; k < items.Count; k++)
                     {
-                        group2.Add(items[k]);
+                        shownGroup.Add(items[k]);
                     }
                     return;
                 }
